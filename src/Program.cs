@@ -27,7 +27,7 @@ namespace AudioCodecHelper
             Log.Info("AudioCodecHelper: Install Server-Media-Foundation for WS2012: Start");
             try
             {
-                var runspace = System.Management.Automation.Runspaces.RunspaceFactory.CreateRunspace();
+                using var runspace = System.Management.Automation.Runspaces.RunspaceFactory.CreateRunspace();
                 runspace.Open();
                 var pipeline = runspace.CreatePipeline();
                 pipeline.Commands.AddScript("Install-WindowsFeature Server-Media-Foundation");
